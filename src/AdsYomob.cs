@@ -2,8 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Together;
-using UnityEngine.Purchasing;
-using UnityEngine.Purchasing.Security;
 using System;
 using UniRx;
 

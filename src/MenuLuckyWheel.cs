@@ -1,5 +1,4 @@
 using DG.Tweening;
-using DG.Tweening.Plugins.Core.PathCore;
 using System.Collections;
 using System.Collections.Generic;
 using UniRx;

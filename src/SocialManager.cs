@@ -23,10 +23,11 @@ public class SocialManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Only logs the outcome; it does not set loginSuccessfulValue.
+	/// Logs the outcome and keeps it in loginSuccessfulValue.
 	/// </summary>
 	void ProcessAuthentication(bool success)
 	{
+		loginSuccessfulValue.prop.Value = success;
 		if (success)
 		{
 			Debug.Log("Social Authenticated");
@@ -39,8 +40,8 @@ public class SocialManager : MonoBehaviour
 	
 	public void ReportScore(long score)
 	{
-		// Reporting depends on loginSuccessfulValue, not on the authentication result; when it is
-		// false the score is dropped without a log.
+		// Reporting depends on loginSuccessfulValue, the authentication result; when it is false the
+		// score is dropped without a log.
 		if (loginSuccessfulValue.prop.Value)
 		{
 			Debug.Log("Social Reporting score " + score +

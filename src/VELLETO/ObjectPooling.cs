@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace VELLETO
@@ -34,6 +35,44 @@ namespace VELLETO
         public static void PlaySound(this GameObject soundSource)
         {
             ObjectPooling.PlaySound(soundSource);
+        }
+    }
+
+    /// <summary>
+    /// One ObjectPool for each configured prefab, created on Awake with its pre-spawned copies.
+    /// </summary>
+    public class ObjectPooling : MonoBehaviour
+    {
+        public ObjectPoolClass[] objectsToPool;
+
+        static ObjectPooling instance;
+        readonly Dictionary<GameObject, ObjectPool> pools = new Dictionary<GameObject, ObjectPool>();
+
+        void Awake()
+        {
+            instance = this;
+            foreach (ObjectPoolClass entry in objectsToPool)
+            {
+                pools[entry.prefab] = new ObjectPool(entry.prefab, entry.numberToPreSpawnAtStart, int.MaxValue);
+            }
+        }
+
+        /// <summary>
+        /// Inactive objects count as free in their pool.
+        /// </summary>
+        public static void Despawn(GameObject myobject)
+        {
+            myobject.SetActive(false);
+        }
+
+        public static void PlayEffect(GameObject particleEffect, int particlesAmount)
+        {
+            instance.pools[particleEffect].GetObject().GetComponent<ParticleSystem>().Emit(particlesAmount);
+        }
+
+        public static void PlaySound(GameObject soundSource)
+        {
+            instance.pools[soundSource].GetObject().GetComponent<AudioSource>().Play();
         }
     }
 }
