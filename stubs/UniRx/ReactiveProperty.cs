@@ -3,44 +3,45 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace UniRx;
-
-[Serializable]
-public class ReactiveProperty<T> : IObservable<T>
+namespace UniRx
 {
-    [SerializeField] T value;
-    // Private and not [SerializeField]: neither serialized nor copied, made when first needed.
-    Subject<T> changed;
-    // Set only by ToReactiveProperty: nothing to replay until the first value.
-    bool noValueYet;
-
-    public ReactiveProperty() { }
-    public ReactiveProperty(T initialValue) => value = initialValue;
-    internal static ReactiveProperty<T> WithoutValue() => new ReactiveProperty<T> { noValueYet = true };
-
-    public T Value
+    [Serializable]
+    public class ReactiveProperty<T> : IObservable<T>
     {
-        get => value;
-        set
+        [SerializeField] T value;
+        // Private and not [SerializeField]: neither serialized nor copied, made when first needed.
+        Subject<T> changed;
+        // Set only by ToReactiveProperty: nothing to replay until the first value.
+        bool noValueYet;
+
+        public ReactiveProperty() { }
+        public ReactiveProperty(T initialValue) => value = initialValue;
+        internal static ReactiveProperty<T> WithoutValue() => new ReactiveProperty<T> { noValueYet = true };
+
+        public T Value
         {
-            if (!noValueYet && EqualityComparer<T>.Default.Equals(this.value, value)) return;
-            noValueYet = false;
-            this.value = value;
-            changed?.OnNext(value);
+            get => value;
+            set
+            {
+                if (!noValueYet && EqualityComparer<T>.Default.Equals(this.value, value)) return;
+                noValueYet = false;
+                this.value = value;
+                changed?.OnNext(value);
+            }
+        }
+
+        public IDisposable Subscribe(IObserver<T> observer)
+        {
+            var subscription = (changed ??= new Subject<T>()).Subscribe(observer);
+            if (!noValueYet) observer.OnNext(value);
+            return subscription;
         }
     }
 
-    public IDisposable Subscribe(IObserver<T> observer)
+    [Serializable]
+    public class IntReactiveProperty : ReactiveProperty<int>
     {
-        var subscription = (changed ??= new Subject<T>()).Subscribe(observer);
-        if (!noValueYet) observer.OnNext(value);
-        return subscription;
+        public IntReactiveProperty() { }
+        public IntReactiveProperty(int initialValue) : base(initialValue) { }
     }
-}
-
-[Serializable]
-public class IntReactiveProperty : ReactiveProperty<int>
-{
-    public IntReactiveProperty() { }
-    public IntReactiveProperty(int initialValue) : base(initialValue) { }
 }

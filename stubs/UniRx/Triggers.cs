@@ -2,36 +2,37 @@
 using System;
 using UnityEngine;
 
-namespace UniRx.Triggers;
-
-public class ObservableDestroyTrigger : MonoBehaviour
+namespace UniRx.Triggers
 {
-    bool isAwake;
-    CompositeDisposable disposables;
-
-    internal void Add(IDisposable disposable)
+    public class ObservableDestroyTrigger : MonoBehaviour
     {
-        // OnDestroy runs only for awoken components: until this one is awake, a frame step watches for a destroy.
-        if (disposables == null && !isAwake) PlayerLoop.AddFrameWork(WatchUntilAwoken);
-        (disposables ??= new CompositeDisposable()).Add(disposable);
+        bool isAwake;
+        CompositeDisposable disposables;
+
+        internal void Add(IDisposable disposable)
+        {
+            // OnDestroy runs only for awoken components: until this one is awake, a frame step watches for a destroy.
+            if (disposables == null && !isAwake) PlayerLoop.AddFrameWork(WatchUntilAwoken);
+            (disposables ??= new CompositeDisposable()).Add(disposable);
+        }
+
+        bool WatchUntilAwoken()
+        {
+            if (isAwake) return false;
+            if (this != null) return true;
+            disposables.Dispose();
+            return false;
+        }
+
+        private void Awake() => isAwake = true;
+        private void OnDestroy() => disposables?.Dispose();
     }
 
-    bool WatchUntilAwoken()
+    public class ObservableDisableTrigger : MonoBehaviour
     {
-        if (isAwake) return false;
-        if (this != null) return true;
-        disposables.Dispose();
-        return false;
+        Subject<Unit> disabled;
+
+        public IObservable<Unit> OnDisableAsObservable() => disabled ??= new Subject<Unit>();
+        private void OnDisable() => disabled?.OnNext(Unit.Default);
     }
-
-    private void Awake() => isAwake = true;
-    private void OnDestroy() => disposables?.Dispose();
-}
-
-public class ObservableDisableTrigger : MonoBehaviour
-{
-    Subject<Unit> disabled;
-
-    public IObservable<Unit> OnDisableAsObservable() => disabled ??= new Subject<Unit>();
-    private void OnDisable() => disabled?.OnNext(Unit.Default);
 }
