@@ -189,7 +189,6 @@ public class Scene
         ball = Make<Ballid>("Ball");
         block = Make<CubeTrigger>("Block");
         block.transform.position = new Vector3(0, 0, 50);
-        Int("scoreValue").prop.Value = 0;
 
         gameOverPrefab = MakeGameOver();
         main.gameOverPrefab = gameOverPrefab;
