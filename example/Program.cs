@@ -37,7 +37,7 @@ public static class Program
 
         Debug.Log("== Game over and the wheel");
         MenuGameOver over = scene.GameOver;
-        Scene.Frames(20f, () => TapPrompts(over));
+        Scene.Frames(20f, () => Scene.TapPrompts(over));
 
         Debug.Log("== Shop: buy a car, then select the first one again");
         scene.makerList.gameObject.SetActive(true);
@@ -57,15 +57,5 @@ public static class Program
         Debug.Log("Level: " + data.level.Value);
         Debug.Log("Owned cars: " + string.Join(", ", data.carDatas.Where(c => c.own).Select(c => c.id)));
         Debug.Log("Save file: " + Utility.SavedDataPath("Tunnel_DataStore_0"));
-    }
-
-    /// <summary>Spins the wheel, takes its prize and closes the unlock and rate prompts as they show.</summary>
-    static void TapPrompts(MenuGameOver over)
-    {
-        MenuLuckyWheel wheel = over.luckyWheel;
-        if (wheel.gameObject.activeInHierarchy && wheel.startRotateBtn.gameObject.activeSelf) Scene.Tap(wheel.startRotateBtn);
-        if (wheel.gameObject.activeInHierarchy && wheel.PrizeCanvas.activeSelf) Scene.Tap(wheel.getPrizeBtn);
-        if (over.ballUnlock.gameObject.activeSelf) Scene.Tap(over.ballUnlock.okBtn);
-        if (over.rateUs.gameObject.activeSelf) Scene.Tap(over.rateUs.returnButton);
     }
 }

@@ -71,6 +71,16 @@ public class Scene
         button.onClick.Invoke();
     }
 
+    /// <summary>Spins the wheel, takes its prize and closes the unlock and rate prompts as they show.</summary>
+    public static void TapPrompts(MenuGameOver over)
+    {
+        MenuLuckyWheel wheel = over.luckyWheel;
+        if (wheel.gameObject.activeInHierarchy && wheel.startRotateBtn.gameObject.activeSelf) Tap(wheel.startRotateBtn);
+        if (wheel.gameObject.activeInHierarchy && wheel.PrizeCanvas.activeSelf) Tap(wheel.getPrizeBtn);
+        if (over.ballUnlock.gameObject.activeSelf) Tap(over.ballUnlock.okBtn);
+        if (over.rateUs.gameObject.activeSelf) Tap(over.rateUs.returnButton);
+    }
+
     /// <summary>
     /// A new object, inactive until the caller activates it, or active under a parent, with its
     /// components and graphics made as children and its assets found by field name, then by type.

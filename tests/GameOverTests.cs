@@ -11,17 +11,7 @@ public class GameOverTests : GameTest
 
     static void Lose(Scene scene) => scene.Asset<GameStatus>().gameState.Value = GameState.EndLosePause;
 
-    /// <summary>Spins each wheel, takes its prize and closes the unlock popups, as a player does.</summary>
-    static void PlayGameOver(MenuGameOver over, float seconds = 15f)
-    {
-        Scene.Frames(seconds, () =>
-        {
-            MenuLuckyWheel wheel = over.luckyWheel;
-            if (wheel.gameObject.activeInHierarchy && wheel.startRotateBtn.gameObject.activeSelf) Scene.Tap(wheel.startRotateBtn);
-            if (wheel.gameObject.activeInHierarchy && wheel.PrizeCanvas.activeSelf) Scene.Tap(wheel.getPrizeBtn);
-            if (over.ballUnlock.gameObject.activeSelf) Scene.Tap(over.ballUnlock.okBtn);
-        });
-    }
+    static void PlayGameOver(MenuGameOver over) => Scene.Frames(15f, () => Scene.TapPrompts(over));
 
     [Fact]
     public void RelivePromptRelivesStartsOverOrTimesOut()
