@@ -57,33 +57,26 @@ namespace UnityEngine
             return components.OfType<T>().FirstOrDefault();
         }
 
-        internal IEnumerable<GameObject> Tree()
+        /// <summary>This object and the children under it; with liveOnly, only those active themselves.</summary>
+        internal IEnumerable<GameObject> Tree(bool liveOnly = false)
         {
             yield return this;
             foreach (Transform child in transform.children.ToArray())
-                foreach (GameObject go in child.gameObject.Tree()) yield return go;
-        }
-
-        /// <summary>This object and the children under it that are active themselves.</summary>
-        IEnumerable<GameObject> Live()
-        {
-            yield return this;
-            foreach (Transform child in transform.children.ToArray())
-                if (child.gameObject.active)
-                    foreach (GameObject go in child.gameObject.Live()) yield return go;
+                if (!liveOnly || child.gameObject.active)
+                    foreach (GameObject go in child.gameObject.Tree(liveOnly)) yield return go;
         }
 
         /// <summary>Awake (first time only) and OnEnable for every active object of the tree.</summary>
         internal void Activate()
         {
-            foreach (GameObject go in Live().ToArray())
+            foreach (GameObject go in Tree(true).ToArray())
                 foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToArray())
                     if (go.activeInHierarchy) mb.Wake();
         }
 
         void Deactivate()
         {
-            foreach (GameObject go in Live().ToArray())
+            foreach (GameObject go in Tree(true).ToArray())
                 foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToArray())
                     mb.Sleep();
         }
