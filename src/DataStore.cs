@@ -189,7 +189,7 @@ public class DataStore : ScriptableObject
     static void LoadFromJSON(string path)
     {
         Debug.Log("LoadFromJSON " + path);
-        if (!_instance) DestroyImmediate(_instance);
+        if (_instance) DestroyImmediate(_instance);
 
         _instance = CreateInstance<DataStore>();
         string jsontext = File.ReadAllText(path);

@@ -111,11 +111,12 @@ public class MenuGameOver : MonoBehaviour {
 		for(int i = 0; i < carCfgDic.cars.Length; i++)
 		{
 			var carCfg = carCfgDic.cars[i];
-			var carData = DataStore.Instance.GetCarData(carCfg.id);
+			var carData = carCfg == null ? null : DataStore.Instance.GetCarData(carCfg.id);
 			
 			if(carCfg == null || carData == null)
 			{
 				Debug.Log(i+" null");
+				continue;
 			}
 			if(!carData.own)
 			{

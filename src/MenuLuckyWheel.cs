@@ -178,7 +178,7 @@ public class MenuLuckyWheel : MonoBehaviour
         PrizeCanvas.SetActive(false);
         PrizeEffect.SetActive(false);
         againBtnObj.SetActive(adsRotateAgain.rotateCount.Value == 0);
-        canvasGrp.DOFade(1, 0.2f).OnComplete(() => {
+        canvasGrp.DOFade(0, 0.2f).OnComplete(() => {
             gameObject.SetActive(false);
         });
     }

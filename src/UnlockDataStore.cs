@@ -177,7 +177,7 @@ public class UnlockDataStore : ScriptableObject
 	static void LoadFromJSON(string path)
 	{
 		Debug.Log("LoadFromJSON " + path);
-		if (!_instance)
+		if (_instance)
 		{
 			DestroyImmediate(_instance);
 		}

@@ -57,6 +57,7 @@ public class GameOverTests : GameTest
     public void GameOverCountsTheRunLevelsUpAndUnlocks()
     {
         Scene scene = Load();
+        DataStore.Instance.carDatas[3].id = 4; // a save kept from a config whose fourth car had another id
         scene.main.InitStart();
         scene.Int("scoreValue").prop.Value = 50;
         scene.Int("blockHitNumValue").prop.Value = 2;

@@ -51,6 +51,7 @@ namespace VELLETO
 				items[i].Init(bgCfg);
 				items[i].itemButton.OnClickAsObservable()
 				.ThrottleFirstFrame(10)
+				.TakeUntilDisable(this)
 				.Subscribe(_ =>
 					{
 						OnItemClick(bgCfg);

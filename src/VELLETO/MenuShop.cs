@@ -37,7 +37,7 @@ namespace VELLETO
 
         void OnEnable()
         {
-            // Runs on every enable, and each run adds another click subscription per item.
+            // Runs on every enable. Its click subscriptions end on disable, so each item keeps one.
             Init();
         }
 
@@ -66,6 +66,7 @@ namespace VELLETO
                 items[i].Init(cfg);
                 items[i].itemButton.OnClickAsObservable()
                     .ThrottleFirstFrame(10)
+                    .TakeUntilDisable(this)
                     .Subscribe(_ => OnItemClick(cfg))
                     .AddTo(this);
             }

@@ -19,8 +19,7 @@ namespace VELLETO
                 GameObject newObj = GameObject.Instantiate(obj, Vector3.zero, Quaternion.identity);
                 newObj.SetActive(false);
                 pooledObjects.Add(newObj);
-                // Only objects created up front survive scene loads. Ones added later in GetObject
-                // do not.
+                // Pooled objects survive scene loads, these and the ones GetObject adds later.
                 GameObject.DontDestroyOnLoad(newObj);
             }
             this.maxPoolSize = maxPoolSize;
@@ -46,6 +45,7 @@ namespace VELLETO
                 GameObject newObj = GameObject.Instantiate(pooledObj, Vector3.zero, Quaternion.identity);
                 newObj.SetActive(true);
                 pooledObjects.Add(newObj);
+                GameObject.DontDestroyOnLoad(newObj);
                 return newObj;
             }
 
