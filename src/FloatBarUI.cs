@@ -7,7 +7,7 @@ public class FloatBarUI : MonoBehaviour {
   public Image hpBar;
 
   public void Init(float max, CompositeDisposable disposable) {
-    this.barValue.prop.Subscribe(h => OnHPChange(h, (float)max)).AddTo(disposable).AddTo(this);
+    this.barValue.prop.Subscribe(h => OnHPChange(h, max)).AddTo(disposable).AddTo(this);
   }
 
   private void OnHPChange(float hp, float max) {

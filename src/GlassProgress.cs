@@ -15,7 +15,7 @@ public class GlassProgress : MonoBehaviour {
 
   private void OnPassPlatform(int n) {
     var need = this.cfg.NeedBlockNumber(this.blockNumValue.prop.Value);
-    var percent = (float)Mathf.Clamp(n - 5, 0, need) / (float)need;
+    var percent = (float)Mathf.Clamp(n - 5, 0, need) / need;
     this.progress.DOFillAmount(percent, 0.2f);
   }
 }

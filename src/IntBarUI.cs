@@ -11,7 +11,7 @@ public class IntBarUI : MonoBehaviour {
 
   public void Init(CompositeDisposable disposable) {
     var s = this.barValue.prop.ThrottleFrame(1);
-    s.Subscribe(h => OnHPChange((int)h)).AddTo(disposable).AddTo(this);
+    s.Subscribe(h => OnHPChange(h)).AddTo(disposable).AddTo(this);
   }
 
   private void OnHPChange(int hp) {

@@ -153,7 +153,7 @@ public class MenuLuckyWheel : MonoBehaviour
     IEnumerator ShowPrize(int i)
     {
         // Snap the wheel to the centre of the winning sector before revealing it.
-        Tweener twR = wheel.transform.DORotate(Vector3.forward * (float)i * 45f, 0.3f);
+        Tweener twR = wheel.transform.DORotate(Vector3.forward * i * 45f, 0.3f);
         yield return twR.WaitForCompletion();
         // The clamp keeps the index inside cfg.prizes if there are fewer than eight prizes.
         int ind = Mathf.Clamp(i, 0, cfg.prizes.Length-1);
