@@ -12,11 +12,11 @@ public class ComboText : MonoBehaviour {
   public float upAmount;
   private RectTransform rect;
 
-  private WaitForSeconds wait02;
+  private WaitForSeconds waitDuration;
 
   void Awake() {
     rect = GetComponent<RectTransform>();
-    wait02 = new WaitForSeconds(duration);
+    waitDuration = new WaitForSeconds(duration);
   }
 
   public IObservable<Unit> FlowText(string value, Vector3 position) {
@@ -45,7 +45,7 @@ public class ComboText : MonoBehaviour {
     yield return tw.WaitForCompletion();
     var tw2 = rect.DOAnchorPosY(rect.anchoredPosition.y + upAmount, duration).SetUpdate(true);
     yield return tw2.WaitForCompletion();
-    yield return wait02;
+    yield return waitDuration;
     if(text != null) {
       rect.DOAnchorPosY(rect.anchoredPosition.y + upAmount, duration).SetUpdate(true);
       var tw3 = text.DOFade(0.0f, duration).SetUpdate(true);
@@ -63,7 +63,7 @@ public class ComboText : MonoBehaviour {
     var tw2 = rect.DOAnchorPosY(rect.anchoredPosition.y + upAmount, duration).SetUpdate(true);
     yield return tw2.WaitForCompletion();
 
-    yield return wait02;
+    yield return waitDuration;
 
     if(img != null) {
       var tw3 = img.DOFade(0.0f, duration).SetUpdate(true);

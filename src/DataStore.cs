@@ -165,7 +165,7 @@ public class DataStore : ScriptableObject
         }
     }
 
-    public static void LoadFromJSONorDefault(DataStore temple)
+    public static void LoadFromJSONorDefault(DataStore template)
     {
         string path = (Utility.SavedDataPath("Tunnel_DataStore" + version));
 
@@ -176,7 +176,7 @@ public class DataStore : ScriptableObject
         else
         {
             Debug.Log("LoadDefault , file not exist" + path);
-            InitializeFromDefault(temple);
+            InitializeFromDefault(template);
         }
     } 
 
@@ -192,9 +192,9 @@ public class DataStore : ScriptableObject
         if (_instance) DestroyImmediate(_instance);
 
         _instance = CreateInstance<DataStore>();
-        string jsontext = File.ReadAllText(path);
-        string encryptText = EncryptorDecryptor.EncryptDecrypt(jsontext);
-        JsonUtility.FromJsonOverwrite(encryptText, _instance);
+        string encryptText = File.ReadAllText(path);
+        string jsontext = EncryptorDecryptor.EncryptDecrypt(encryptText);
+        JsonUtility.FromJsonOverwrite(jsontext, _instance);
         _instance.hideFlags = HideFlags.HideInHierarchy | HideFlags.NotEditable | HideFlags.DontSave;
     }
 

@@ -151,7 +151,7 @@ public class UnlockDataStore : ScriptableObject
 		}
 	}
 
-	public static void LoadFromJSONorDefault(UnlockDataStore temple)
+	public static void LoadFromJSONorDefault(UnlockDataStore template)
 	{
 		string path = Utility.SavedDataPath("Tunnel_UnlockDataStore"+version);
 		if (File.Exists(path))
@@ -162,7 +162,7 @@ public class UnlockDataStore : ScriptableObject
 		{
 			
 			Debug.Log("LoadDefault , file not exist" + path);
-			InitializeFromDefault(temple);
+			InitializeFromDefault(template);
 		}
 	}
 	static void InitializeFromDefault(UnlockDataStore settings)

@@ -26,11 +26,11 @@ namespace VELLETO
         }
         public TUNNELColor(Color c)
         {
-            var h = Utils.FromColor(c);
-            this.h = h.h;
-            this.s = h.s;
-            this.l = h.l;
-            this.a = h.a;
+            var hsl = Utils.FromColor(c);
+            this.h = hsl.h;
+            this.s = hsl.s;
+            this.l = hsl.l;
+            this.a = hsl.a;
         }
 
         /// <summary>
