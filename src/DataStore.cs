@@ -108,7 +108,7 @@ public class DataStore : ScriptableObject
 
     public float GetLvPercent()
     {
-        return exp.Value / (float)lvExp(level.Value);
+        return exp.Value / lvExp(level.Value);
     }
 
     public float lvExp(int n)
